@@ -1,0 +1,20 @@
+namespace Ivi.Driver.Interop
+{
+	/// <summary>
+	/// The GUID and IUnknown layout must match the registered COM interface exactly, or the cast
+	/// from a driver object fails at runtime.
+	/// </summary>
+	[System.Runtime.InteropServices.ComImportAttribute()]
+	[System.Runtime.InteropServices.GuidAttribute("47ED5189-A398-11D4-BA58-000064657374")]
+	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IIviDriverUtility
+	{
+		/// <summary>
+		/// Both arguments are ref so the driver fills them in place; the message comes back as a
+		/// COM BSTR.
+		/// </summary>
+		void SelfTest(ref int TestResult, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string  TestMessage);
+		
+		void ErrorQuery(ref int ErrorCode, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] ref string  ErrorMessage);
+	}
+}
