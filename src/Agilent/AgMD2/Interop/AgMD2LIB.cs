@@ -39,6 +39,14 @@ namespace Agilent.AgMD2.Interop
         AgMD2ControlIO get_Item([In(), MarshalAs(UnmanagedType.BStr)] string Name);
     }
     
+    [ComImport()]
+    [Guid("2090510F-7E7F-4558-8E71-D7C3C5C1987B")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface AgMD2ControlIO
+    {
+    }
+    
     /// <summary>
     /// Gives the instrument's serial number, installed options and monitoring values. Each property
     /// call crosses into the driver.
@@ -82,6 +90,14 @@ namespace Agilent.AgMD2.Interop
         }
     }
 
+    [ComImport()]
+    [Guid("8F38CF48-9BDD-4C1E-9AD9-D187AAE7D23B")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2MonitoringValues
+    {
+    }
+    
     /// <summary>
     /// Gives direct register and indirect memory access to an onboard logic device. Offsets and ids
     /// are passed through unchecked.
@@ -161,6 +177,14 @@ namespace Agilent.AgMD2.Interop
         [System.Runtime.CompilerServices.SpecialName]
         [return: MarshalAs(UnmanagedType.Interface)]
         AgMD2LogicDeviceMemoryBank get_Item([In(), MarshalAs(UnmanagedType.BStr)] string Name);
+    }
+    
+    [ComImport()]
+    [Guid("BF7A7285-573E-4664-BDF2-AE3C04A71992")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface AgMD2LogicDeviceMemoryBank
+    {
     }
     
     /// <summary>

@@ -68,4 +68,12 @@ namespace Ivi.Driver.Interop
             get;
         }
     }
+    
+    [ComImport()]
+    [Guid("47ED5185-A398-11D4-BA58-000064657374")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IIviComponentIdentity
+    {
+    }
 }
