@@ -217,4 +217,189 @@ namespace Agilent.AgMD2.Interop
         [return: MarshalAs(UnmanagedType.Interface)]
         IAgMD2LogicDevice get_Item([In(), MarshalAs(UnmanagedType.BStr)] string Name);
     }
+    
+    /// <summary>
+    /// Status is an AcquisitionStatusEnum value.
+    /// </summary>
+    [ComImport()]
+    [Guid("842AE51F-E460-4EAA-9F80-CB4C4B176937")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2Acquisition
+    {
+        
+        void ConfigureAcquisition(long NumRecordsToAcquire, long RecordSize, double SampleRate);
+        
+        long NumRecordsToAcquire { get; set; }
+        
+        long RecordSize { get; set; }
+        
+        long NumAcquiredRecords { get; }
+        
+        long MaxSamplesPerChannel { get; }
+        
+        bool InterleavingEnabled { get; set; }
+        
+        int Status { get; }
+        
+        void Initiate();
+        
+        void Abort();
+    }
+    
+    /// <summary>
+    /// Enumerate with Count and the Name indexer, then fetch a channel by that name through
+    /// get_Item.
+    /// </summary>
+    [ComImport()]
+    [Guid("3B4A477E-5351-4FE5-99B5-A748B3379978")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2Channels
+    {
+        
+        int Count { get; }
+        
+        [System.Runtime.CompilerServices.IndexerName("Name")]
+        string this[int Index] {
+            [return: MarshalAs(UnmanagedType.BStr)]
+            get;
+        }
+        
+        [System.Runtime.CompilerServices.SpecialName]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IAgMD2Channel get_Item([In(), MarshalAs(UnmanagedType.BStr)] string Name);
+    }
+    
+    /// <summary>
+    /// The integer fetches give codes: volts = code * ScaleFactor + ScaleOffset.
+    /// </summary>
+    [ComImport()]
+    [Guid("65BBB052-06B1-4F79-B5E7-FA96E8CC6149")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2Channel
+    {
+        
+        void Configure(double Range, double Offset, bool Enabled);
+        
+        bool Enabled { get; set; }
+        
+        double DownconverterSampleRate { get; set; }
+        
+        double NCOFrequency { get; set; }
+        
+        bool SpectralInversion { get; set; }
+        
+        void FetchWaveformReal64(
+            long FirstRecord,
+            long FirstPoint,
+            long NumPoints,
+            [In, Out, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_R8)] ref double[] Data,
+            ref long ActualPoints,
+            ref long FirstValidPoint,
+            ref double InitialXOffset,
+            ref double InitialXTimeSeconds,
+            ref double InitialXTimeFraction,
+            ref double XIncrement);
+        
+        void FetchWaveformInt32(
+            long FirstRecord,
+            long FirstPoint,
+            long NumPoints,
+            [In, Out, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_I4)] ref int[] Data,
+            ref long ActualPoints,
+            ref long FirstValidPoint,
+            ref double InitialXOffset,
+            ref double InitialXTimeSeconds,
+            ref double InitialXTimeFraction,
+            ref double XIncrement,
+            ref double ScaleFactor,
+            ref double ScaleOffset);
+        
+        void FetchWaveformInt16(
+            long FirstRecord,
+            long FirstPoint,
+            long NumPoints,
+            [In, Out, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_I2)] ref short[] Data,
+            ref long ActualPoints,
+            ref long FirstValidPoint,
+            ref double InitialXOffset,
+            ref double InitialXTimeSeconds,
+            ref double InitialXTimeFraction,
+            ref double XIncrement,
+            ref double ScaleFactor,
+            ref double ScaleOffset);
+        
+        void FetchWaveformInt8(
+            long FirstRecord,
+            long FirstPoint,
+            long NumPoints,
+            [In, Out, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_UI1)] ref byte[] Data,
+            ref long ActualPoints,
+            ref long FirstValidPoint,
+            ref double InitialXOffset,
+            ref double InitialXTimeSeconds,
+            ref double InitialXTimeFraction,
+            ref double XIncrement,
+            ref double ScaleFactor,
+            ref double ScaleOffset);
+    }
+    
+    /// <summary>
+    /// Type, Source and Slope are TriggerSourceTypeEnum, TriggerSourceEnum and TriggerSlopeEnum
+    /// values.
+    /// </summary>
+    [ComImport()]
+    [Guid("090E5322-6E1A-4BC7-A04E-0719C09DC519")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2Trigger
+    {
+        
+        int Type { get; set; }
+        
+        int Source { get; set; }
+        
+        int Input { get; set; }
+        
+        int SettledInput { get; set; }
+        
+        double Level { get; set; }
+        
+        int Slope { get; set; }
+        
+        double Delay { get; set; }
+    }
+    
+    [ComImport()]
+    [Guid("22AF29F0-172A-452B-922D-74AA04619325")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2Calibration
+    {
+        
+        void SelfCalibrate(bool Fast);
+        
+        bool IsRequired { get; }
+    }
+    
+    /// <summary>
+    /// The sources are ReferenceSourceEnum and SampleClockSourceEnum values.
+    /// </summary>
+    [ComImport()]
+    [Guid("4CE86A73-3345-4C40-B5C3-AE0E3EFB62BC")]
+    [InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+    [TypeIdentifierAttribute()]
+    public interface IAgMD2Clocks
+    {
+        
+        int ReferenceOscillatorSource { get; set; }
+        
+        bool ReferenceOscillatorLocked { get; }
+        
+        int SampleClockSource { get; set; }
+        
+        double SampleClockExternalFrequency { get; set; }
+    }
 }
