@@ -6,7 +6,7 @@ using Xunit;
 
 namespace IVIDriverAdapter.Tests
 {
-    // Each job through IDriverAdapter, on the stand-in for the digitizer
+    // The adapter through IDriverAdapter, on the stand-in for the digitizer
     public class AgMD2DriverAdapterTests
     {
         private const string Resource = "PXI0::1::INSTR";
